@@ -26,9 +26,9 @@ public class StartSwitchScript : MonoBehaviour
     {
         // Backdating the last action lets the switch respond from the first frame.
         lastActionTime = Time.time - timeToPauseAction;
-        mediaPlayer2.OnEnd = HandleVideoEnd();
+        mediaPlayer2.OnEnd = HandleVideoEnd;
 
-        mediaPlayer.OnReady = HandleVideoReady();
+        mediaPlayer.OnReady = HandleVideoReady;
 
         Ekran.SetActive(false);
         Ekran2.SetActive(false);
@@ -54,7 +54,7 @@ public class StartSwitchScript : MonoBehaviour
         mediaPlayer.Stop();
     }
     
-    private MediaPlayerCtrl.VideoEnd HandleVideoEnd()
+    private void HandleVideoEnd()
     {
         print("video stopped");
 
@@ -63,15 +63,11 @@ public class StartSwitchScript : MonoBehaviour
 
         Ekran.SetActive(false);
         Ekran2.SetActive(false);
-
-        return null;
     }
 
-    private MediaPlayerCtrl.VideoReady HandleVideoReady()
+    private void HandleVideoReady()
     {
         print("video is ready");
-
-        return null;
     }
 
     private void Update()
