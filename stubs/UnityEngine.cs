@@ -185,7 +185,7 @@ namespace UnityEngine
 			{
 				Time.time = ++frame * Time.deltaTime;
 				var behaviours = objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
-				foreach (var behaviour in behaviours.Where(b => !b.started).ToList())
+				foreach (var behaviour in behaviours.Where(b => !b.started))
 				{
 					behaviour.started = true;
 					behaviour.Call("Start");
