@@ -34,7 +34,7 @@ public class CallAds : MonoBehaviour
 		ListenerManager.OnAdStarted 		+= OnAdStarted;
 		ListenerManager.OnAdDestroyed 		+= OnAdDestroyed;
 		ListenerManager.OnAdCashed 			+= AdCashed;
-        StartCoroutine("waitTime", 1f);
+        StartCoroutine("waitTime");
     }
 
     private void TrialChanged(object sender, System.EventArgs e)
@@ -78,14 +78,15 @@ public class CallAds : MonoBehaviour
     void OnErrorOccurred(string error)
     {
         Debug.Log("OnErrorOccurred");
-        // Errors away from the ads scene are ignored; on it, any error but a missing cache returns
-        // to scene 5.
+        // Errors away from the ads scene are ignored; on it, an ad already in cache is shown, and any
+        // other error but a missing cache returns to scene 5.
         if (SceneManager.GetActiveScene().buildIndex != _adsSceneIndex)
             return;
         if (error.Equals("ErrorType: INTEGRATION, Message: vast3d ad available in cache, request ignored."))
         {
             Debug.Log("Show already Cashed Ad");
             m_adManager.call_ShowCachedAd();     
+            return;
         }
         Debug.Log(error);
         if (error.Equals("vast3d:INTEGRATION:Video ad is not available in cache"))

@@ -151,13 +151,18 @@ namespace UnityEngine
 		internal object Call(string method, object value = null)
 		{
 			var info = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			return info?.Invoke(this, info.GetParameters().Length > 0 ? new[] { value } : null);
+			// Like the engine, a method is called only with as many arguments as it takes.
+			if (info != null && info.GetParameters().Length == (value == null ? 0 : 1))
+				return info.Invoke(this, value == null ? null : new[] { value });
+			if (info != null)
+				Debug.Log($"Failed to call {method}: it does not take {(value == null ? 0 : 1)} parameter(s)");
+			return null;
 		}
 
 		public static void print(object message) => Debug.Log(message);
 		public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
 		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.behaviour == this && i.method == methodName);
-		public void StartCoroutine(string methodName, object value) => Engine.Step((IEnumerator)Call(methodName, value));
+		public void StartCoroutine(string methodName, object value = null) => Engine.Step((IEnumerator)Call(methodName, value));
 	}
 
 	// The host's part: each frame advances Time, calls Start once and then Update on the behaviours
@@ -207,7 +212,7 @@ namespace UnityEngine
 
 		internal static void Step(IEnumerator routine)
 		{
-			if (routine.MoveNext())
+			if (routine?.MoveNext() == true)
 				routines.Add((routine, Time.time + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
 		}
 	}
