@@ -151,11 +151,13 @@ namespace UnityEngine
 		internal object Call(string method, object value = null)
 		{
 			var info = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			var args = value == null ? null : new[] { value };
+			if (info == null)
+				return null;
 			// Like the engine, a method is called only with as many arguments as it takes.
-			if (info != null && info.GetParameters().Length == (value == null ? 0 : 1))
-				return info.Invoke(this, value == null ? null : new[] { value });
-			if (info != null)
-				Debug.Log($"Failed to call {method}: it does not take {(value == null ? 0 : 1)} parameter(s)");
+			if (info.GetParameters().Length == (args?.Length ?? 0))
+				return info.Invoke(this, args);
+			Debug.Log($"Failed to call {method}: it does not take {args?.Length ?? 0} parameter(s)");
 			return null;
 		}
 
