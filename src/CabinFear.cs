@@ -28,10 +28,9 @@ public class CabinFear : MonoBehaviour {
 		float strengthPos = 0.01f;
 		float strengthRot = 0.5f;
 
-		float diff = 1;
 		// Per-channel gap between the lagged and current light colour, 0 to 3; a steady light
 		// gives zero and holds the start pose.
-		diff = Mathf.Abs(lastC.r-l.color.r) + Mathf.Abs(lastC.g-l.color.g) + Mathf.Abs(lastC.b-l.color.b);
+		float diff = Mathf.Abs(lastC.r-l.color.r) + Mathf.Abs(lastC.g-l.color.g) + Mathf.Abs(lastC.b-l.color.b);
 		// Easing by a deltaTime share lets the gap, and the shake, fade out.
 		lastC = Color.Lerp (lastC, l.color, Time.deltaTime);
 
