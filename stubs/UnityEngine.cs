@@ -151,13 +151,13 @@ namespace UnityEngine
 		internal object Call(string method, object value = null)
 		{
 			var info = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			var args = value == null ? null : new[] { value };
 			if (info == null)
 				return null;
+			var args = value == null ? Array.Empty<object>() : new[] { value };
 			// Like the engine, a method is called only with as many arguments as it takes.
-			if (info.GetParameters().Length == (args?.Length ?? 0))
+			if (info.GetParameters().Length == args.Length)
 				return info.Invoke(this, args);
-			Debug.Log($"Failed to call {method}: it does not take {args?.Length ?? 0} parameter(s)");
+			Debug.Log($"Failed to call {method}: it does not take {args.Length} parameter(s)");
 			return null;
 		}
 
